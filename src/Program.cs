@@ -15,10 +15,10 @@ namespace WindowsFormsApplication14
             Application.SetCompatibleTextRenderingDefault(false);
 
             //Crear el objeto form1 y ejecutarlo
-            if (args.Length >= 2)
+            if (args.Length >= 1)
             {
-                // Form1 needs at least the report path and the voucher number; with fewer
-                // arguments only the message box is shown and nothing opens.
+                // Form1 needs at least the report path; with no argument only the message box
+                // is shown and nothing opens.
                 Application.Run(new Form1(args));
             }
             else
