@@ -257,11 +257,10 @@ namespace WindowsFormsApplication14
                             // fallback applies only to an empty value.
                             if (p_Asunto == string.Empty) p_Asunto = tmp;
                             if (System.Configuration.ConfigurationManager.AppSettings["UsaSSL"] == "1") p_UsaSSL = true;
-                            int p_puertoSSL = 587;
-                            // puertoSSL only decides whether a mail is sent: zero or less skips
-                            // it, a missing or non-numeric value throws; the port passed on is
-                            // always 587.
-                            if (int.Parse(System.Configuration.ConfigurationManager.AppSettings["puertoSSL"].Trim()) > 0)
+                            int p_puertoSSL = int.Parse(System.Configuration.ConfigurationManager.AppSettings["puertoSSL"].Trim());
+                            // puertoSSL is the port used with SSL; zero or less skips the mail,
+                            // a missing or non-numeric value throws.
+                            if (p_puertoSSL > 0)
                             {
                                 if(_debug)
                                 MessageBox.Show( 
