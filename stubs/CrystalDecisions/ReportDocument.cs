@@ -19,8 +19,8 @@ namespace CrystalDecisions.CrystalReports.Engine
 
         public void Load(string path)
         {
-            foreach (var line in File.ReadAllLines(path).Where(l => l.Trim() != ""))
-                Subreports.Add(new ReportDocument { Name = line.Trim() });
+            foreach (var name in File.ReadAllLines(path).Select(l => l.Trim()).Where(l => l != ""))
+                Subreports.Add(new ReportDocument { Name = name });
             file = path;
         }
 
