@@ -279,11 +279,11 @@ namespace WindowsFormsApplication14
 
 
                                 bool bCancel = false;
-                                Form frmConfigMail = new Form2(_args[2], p_Asunto, bCancel);
+                                using Form frmConfigMail = new Form2(_args[2], p_Asunto, bCancel);
 
-                                // ShowDialog blocks until Form2 closes, so the mail is sent only
-                                // afterwards.
-                                frmConfigMail.ShowDialog(this);
+                                // ShowDialog blocks until Form2 closes; the mail is sent only
+                                // afterwards, and only if it was not cancelled.
+                                bCancel = frmConfigMail.ShowDialog(this) == DialogResult.Cancel;
 
                                 if (!bCancel)
                                 {
@@ -304,7 +304,7 @@ namespace WindowsFormsApplication14
                         }
                         else  
                             System.Diagnostics.Process.Start(verNro);
-                        // The form closes after mailing or opening the PDF; with an empty
+                        // The form closes after the mail dialog or opening the PDF; with an empty
                         // recipient it stays open showing the report.
                         Close();  
                     }

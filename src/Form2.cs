@@ -5,8 +5,8 @@ namespace WindowsFormsApplication14
     public partial class Form2 : Form
     {
         /// <summary>
-        /// Shows the recipients and the subject before Form1 sends the mail. The cancel flag
-        /// arrives by value and cannot be handed back, so the dialog has only Aceptar.
+        /// Shows the recipients and the subject before Form1 sends the mail; Form1 reads the
+        /// choice from the dialog result: Aceptar sends, Cancelar or closing sends nothing.
         /// </summary>
         public Form2(string destinatarios, string asunto, bool cancelar)
         {

@@ -16,11 +16,13 @@ using Xunit;
 public class Form1Tests
 {
     static readonly string config = File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+    static bool cancel;
 
     // Each test starts from the shipped settings, in a fresh working directory holding a
     // stand-in report whose subreports are Sub0, Sub1 and Sub2.
     public Form1Tests()
     {
+        cancel = false;
         File.WriteAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, config);
         Reload();
         var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
@@ -47,8 +49,8 @@ public class Form1Tests
     }
 
     // Runs Program.Main; a timer closes the newest open window at each tick, as a user
-    // would, and each window closed that way is returned with every text it showed. A
-    // window that closes by itself is not in the list.
+    // would, with its accept button unless cancel is set, and each window closed that way is
+    // returned with every text it showed. A window that closes by itself is not in the list.
     static List<(string Type, string Texts)> Run(params string[] args)
     {
         var closed = new List<(string, string)>();
@@ -58,7 +60,8 @@ public class Form1Tests
             var form = Application.OpenForms.Cast<Form>().LastOrDefault();
             if (form == null) return;
             closed.Add((form.GetType().Name, Texts(form)));
-            form.Close();
+            if (form.AcceptButton == null || cancel) form.Close();
+            else form.AcceptButton.PerformClick();
         };
         timer.Start();
         typeof(WindowsFormsApplication14.Form1).Assembly.GetType("WindowsFormsApplication14.Program")
@@ -156,6 +159,10 @@ public class Form1Tests
         try
         {
             for (int i = 0; i < 50 && !Accepts(25); i++) Thread.Sleep(200);
+            cancel = true;
+            Assert.Equal("Form2", Assert.Single(Run("r.rpt", "125", "uno@localhost", "Factura")).Type);
+            Assert.Empty(Directory.GetFiles(Path.Combine("mail", "new")));
+            cancel = false;
             var closed = Run("r.rpt", "125", "uno@localhost; dos@localhost", "Factura", "7", "Empresa");
             Assert.Equal("Form2", Assert.Single(closed).Type);
             Assert.Contains("uno@localhost; dos@localhost", closed[0].Texts);
