@@ -198,7 +198,8 @@ namespace WindowsFormsApplication14
                     crystalReportViewer1.ReportSource = crystalReport;
                     crystalReportViewer1.Refresh();
                 }
-                if ((_args.Length > 2))
+                // Number 0 loads no report, so there is nothing to export or mail.
+                if ((_args.Length > 2) && idComprobante != 0)
                 {
                     // Without [3] the file is named after the number text, for example "-125.PDF",
                     // and the mail body stays empty.

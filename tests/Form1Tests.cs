@@ -124,11 +124,14 @@ public class Form1Tests
     }
 
     [Fact]
-    public void NumberThatIsNotANumberLoadsNothing()
+    public void NumberThatIsNotANumberOrZeroLoadsNothing()
     {
         var closed = Run("r.rpt", "abc");
         Assert.Equal("Form1", Assert.Single(closed).Type);
         Assert.DoesNotContain("Report:", closed[0].Texts);
+        closed = Run("r.rpt", "0", "uno@localhost", "Factura");
+        Assert.Equal("Form1", Assert.Single(closed).Type);
+        Assert.False(Directory.Exists("c:\\zaltano_update\\"));
     }
 
     [Fact]

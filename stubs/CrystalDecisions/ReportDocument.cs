@@ -44,9 +44,10 @@ namespace CrystalDecisions.CrystalReports.Engine
             return new[] { "Report: " + file, "Logon: " + user }.Concat(values.Select(v => v.Key + " = " + v.Value));
         }
 
-        /// <summary>Writes a one-page PDF of the listing, in Helvetica.</summary>
+        /// <summary>Writes a one-page PDF of the listing, in Helvetica; a report that was never loaded throws.</summary>
         public void ExportToDisk(ExportFormatType format, string path)
         {
+            if (file == null) throw new System.InvalidOperationException("No report is loaded.");
             var text = new StringBuilder("BT /F1 11 Tf 14 TL 40 800 Td");
             foreach (var line in Listing())
                 text.Append(" (" + line.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ") ' ");
