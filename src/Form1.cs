@@ -74,7 +74,7 @@ namespace WindowsFormsApplication14
 
 
                 //Configuramos donde se envia
-                MailMessage email = new MailMessage();
+                using MailMessage email = new MailMessage();
                 email.From = new MailAddress(p_email_remitente);
 
                 //Este codigo reemplaza el salto de linea del sistema operativo, por un salto html <br />
@@ -91,7 +91,7 @@ namespace WindowsFormsApplication14
                 string[] arraymailto = p_Email_Destinatario.Split(charSeparador);
                 foreach (string s in arraymailto)
                 {
-                    email.To.Add(s.Trim());
+                    if (s.Trim() != string.Empty) email.To.Add(s.Trim());
                 }
 
                 // Aqui guardo el asunto en la propiedad subject
@@ -101,7 +101,7 @@ namespace WindowsFormsApplication14
                     email.Attachments.Add(new Attachment(archivoAdjunto));
 
                 // Configuramos el cliente smpt con puerto, ssl, host, credenciales.
-                SmtpClient smtp = new SmtpClient(smtpServer);
+                using SmtpClient smtp = new SmtpClient(smtpServer);
 
                 smtp.EnableSsl = useSll;
                 // Without SSL the port is not set, so SmtpClient keeps its default port 25.
