@@ -58,7 +58,7 @@ namespace WindowsFormsApplication14
             string emailRemitente,
             string smtpServer, 
             string smtpUser, string smtpPassUser, 
-            bool useSll, int portSll,
+            bool useSsl, int portSsl,
             string emailDestinatario,
             string asunto,
             string cuerpoMensaje,
@@ -103,9 +103,9 @@ namespace WindowsFormsApplication14
                 // Configuramos el cliente smpt con puerto, ssl, host, credenciales.
                 using SmtpClient smtp = new SmtpClient(smtpServer);
 
-                smtp.EnableSsl = useSll;
+                smtp.EnableSsl = useSsl;
                 // Without SSL the port is not set, so SmtpClient keeps its default port 25.
-                if (smtp.EnableSsl) smtp.Port = portSll;
+                if (smtp.EnableSsl) smtp.Port = portSsl;
 
                 smtp.UseDefaultCredentials = false;
 
@@ -242,7 +242,7 @@ namespace WindowsFormsApplication14
                         if (ConfigurationManager.AppSettings["TipoServidor"] == "POP")
                         {
 
-                            bool resultadoxxx = false;
+                            bool mailEnviado = false;
 
                             //Configuracion de variables  
                             string p_Asunto = System.Configuration.ConfigurationManager.AppSettings["Asunto"];
@@ -252,7 +252,7 @@ namespace WindowsFormsApplication14
 
                             string p_SmtpNombreServidor = System.Configuration.ConfigurationManager.AppSettings["SmtpServer"];
                             string p_SmtpUsuario = System.Configuration.ConfigurationManager.AppSettings["SmtpUsuario"];
-                            string p_SmtpNombreUsuario = System.Configuration.ConfigurationManager.AppSettings["SmtpPassWord"];
+                            string p_SmtpPassUsuario = System.Configuration.ConfigurationManager.AppSettings["SmtpPassWord"];
                             bool p_UsaSSL = false;
                             // A missing Asunto key gives null, not empty, so the report-name
                             // fallback applies only to an empty value.
@@ -288,11 +288,11 @@ namespace WindowsFormsApplication14
 
                                 if (!bCancel)
                                 {
-                                    resultadoxxx = sendMailSMTP(p_nombreRemitente
+                                    mailEnviado = sendMailSMTP(p_nombreRemitente
                                         , p_email_remitente
                                         , p_SmtpNombreServidor
                                         , p_SmtpUsuario
-                                        , p_SmtpNombreUsuario
+                                        , p_SmtpPassUsuario
                                         , p_UsaSSL
                                         , p_puertoSSL
                                         , emailTO
