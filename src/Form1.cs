@@ -67,18 +67,12 @@ namespace WindowsFormsApplication14
         {
             try
             {
-                string p_email_remitente = emailRemitente;
-                string p_Email_Destinatario = emailDestinatario;
-                string p_Cuerpo_Mensaje = cuerpoMensaje;
-                string p_Asunto = asunto;
-
-
                 //Configuramos donde se envia
                 using MailMessage email = new MailMessage();
-                email.From = new MailAddress(p_email_remitente);
+                email.From = new MailAddress(emailRemitente);
 
                 //Este codigo reemplaza el salto de linea del sistema operativo, por un salto html <br />
-                string sTEXTO = p_Cuerpo_Mensaje.Replace("\r\n", "<br />");
+                string sTEXTO = cuerpoMensaje.Replace("\r\n", "<br />");
 
                 // Este segmento de codigo setea el cuerpo del mensaje por su propiedad Body
                 email.Body = sTEXTO;
@@ -88,14 +82,14 @@ namespace WindowsFormsApplication14
 
                 //Aqui especificamos a quien se le envia el correo
                 char charSeparador = System.Convert.ToChar(";");
-                string[] arraymailto = p_Email_Destinatario.Split(charSeparador);
+                string[] arraymailto = emailDestinatario.Split(charSeparador);
                 foreach (string s in arraymailto)
                 {
                     if (s.Trim() != string.Empty) email.To.Add(s.Trim());
                 }
 
                 // Aqui guardo el asunto en la propiedad subject
-                    email.Subject = p_Asunto;
+                    email.Subject = asunto;
 
                 // Agrego el archivo adjunto
                     email.Attachments.Add(new Attachment(archivoAdjunto));
